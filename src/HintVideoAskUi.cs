@@ -1,0 +1,9 @@
+public class HintVideoAskUi : ViewItemBehaviour
+{
+    /// <summary>
+    /// Each lifecycle hook has an empty body, so nothing runs on reset, show or hide.
+    /// </summary>
+    public override void OnReset() {}
+    public override void OnShow() {}
+    public override void OnHide() {}
+}

@@ -1,0 +1,28 @@
+using Controllers;
+using DoorsPuzzle;
+using TestHelpers;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Placeholder with a static slot and empty callbacks.
+/// </summary>
+public class JackGuiDummy : MonoBehaviour
+{
+    public static JackGuiDummy inst;
+
+    // Use this for initialization
+    void Awake()
+    {
+        
+    }
+
+
+    /// <summary>
+    /// Empty callback; does nothing when invoked.
+    /// </summary>
+    public void OnRespVideoSucces()
+    {
+        
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class ShowComixEnd : MonoBehaviour
+{
+    public void JumpToScene(string sceneName) {
+        SceneManager.LoadScene(sceneName);
+    }
+}
