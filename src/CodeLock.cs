@@ -47,7 +47,7 @@ public class CodeLock : ActionObject, IPersistController
         // difficulty check, though.
         inst = this;
 
-        Difficulty dif = Difficulty.Get();
+        DifficultyLevel dif = Difficulty.Get();
 
         if(dif is Difficulty.Easy)
         {            

@@ -51,25 +51,16 @@ public class DifficultUi: ViewItemBehaviour
     }
 
     /// <summary>
-    /// Every frame, only the description at the index of the first checked toggle is shown. With no
-    /// toggle on, the descriptions keep their current state.
+    /// Every frame, the first checked toggle becomes the saved level and only its description is
+    /// shown. With no toggle on, the level and the descriptions keep their current state.
     /// </summary>
     private void Update()
     {
         var numt = 0;
-        int numDiff = -1;
-        foreach (var t in toggles)
-        {
-            if (t.isOn)
-            {
-                numDiff = numt;
-                break;
-            }
-            numt++;
-        }
-        numt = 0;
+        int numDiff = GetLevel();
         if (numDiff > -1)
         {
+            if (numDiff != Difficulty.levelNum) Difficulty.levelNum = numDiff;
             foreach (var description in descriptions)
             {
                 JackUtils.ControllActive(description, numDiff == numt);

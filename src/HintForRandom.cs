@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System;
+using Controllers;
 
 /// <summary>
 /// Hint source for generated items; registers itself with HintGuiForRandom for its whole lifetime

@@ -1,6 +1,4 @@
 using Controllers;
-using DoorsPuzzle;
-using TestHelpers;
 using UnityEngine;
 using UnityEngine.UI;
 

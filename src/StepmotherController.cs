@@ -197,8 +197,8 @@ public class StepmotherController : CreatureController<Stepmother>
     bool StEntering_isEntered;
     void StEntering_OnEnter() {
         StEntering_isEntered = false;
-        // On the first run or on the Ghost difficulty she never enters: the simple machine stays
-        // idle, so StEntering_isEntered stays false and the general machine stays in stEntering.
+        // Before the player's first move of a new game, or on the Ghost difficulty, she does not
+        // enter: the simple machine stays idle, so the general machine stays in stEntering.
         if (GlobalVariables.GameJustStarted || Difficulty.Get() is Difficulty.Ghost) {
             simpleStates.SwitchStateTo("stEmpty");
             HideStepmother();
@@ -325,6 +325,7 @@ public class StepmotherController : CreatureController<Stepmother>
         }void StRunToPlayer_Update() {
             lastSawPlayerPoint = _playerController.GroundCheckerPosition;
             _navMeshAgent.destination = lastSawPlayerPoint;
+            Model.IsPlayerCathced = Model.CanCatchPlayer && Vector3.Distance(transform.position, _playerController.transform.position) < _stepmotherConfig.DistanceToKill;
         }void StRunToPlayer_OnExit() {
         }
         void StRunToLSPP_OnEnter() {
@@ -373,6 +374,7 @@ public class StepmotherController : CreatureController<Stepmother>
             // The entrance is opened only once the wait is over and she has been put back at her
             // start.
             _enterence.OpenEnterance();
+            Model.CanCatchPlayer = true;
             StEntering_isEntered = true;
         }
 
@@ -619,11 +621,13 @@ public class StepmotherController : CreatureController<Stepmother>
     public void SayWaypointPhrase()
     {
         speachPhrase.Speach("patrol");
+        SubtitlesManager.ShowRandom(_waypointKey);
     }
 
     public void SayVisibilityPhrase()
     {
         speachPhrase.Speach("visibility");
+        SubtitlesManager.ShowRandom(_visibilityKey);
     }
 
     public void SayKillingPhrase()
@@ -633,6 +637,7 @@ public class StepmotherController : CreatureController<Stepmother>
 
     public void SayActionPhrase()
     {
+        SubtitlesManager.ShowRandom(_actionKey);
     }
 
     public void SetSpeachVolume(float vol)
@@ -675,14 +680,14 @@ public class StepmotherController : CreatureController<Stepmother>
     }
 
     public void SetStartSpeed() {
-        // Both speeds are the base config value times the difficulty's motherSpd factor, so a
-        // factor of 1.5 with a base of 2 gives 3.
-        _navMeshAgent.speed = _stepmotherConfig.StartSpeed * Difficulty.Get().motherSpd;
+        // Both speeds are the base config value times the difficulty's motherSpd factor times
+        // SlowStepmother (the SMspd toggle: 1, or 0.25 when slowed), so 2 * 1.5 * 1 gives 3.
+        _navMeshAgent.speed = _stepmotherConfig.StartSpeed * Difficulty.Get().motherSpd * _stepmotherConfig.SlowStepmother;
     }
 
     public void SetPlayerInVisionSpeed()
     {
-        _navMeshAgent.speed = _stepmotherConfig.PlayerInVisionSpeed * Difficulty.Get().motherSpd;
+        _navMeshAgent.speed = _stepmotherConfig.PlayerInVisionSpeed * Difficulty.Get().motherSpd * _stepmotherConfig.SlowStepmother;
     }
 
     void OnTriggerEnter(Collider other)
@@ -721,6 +726,7 @@ public class StepmotherController : CreatureController<Stepmother>
         this.transform.rotation = startRot;
         Model.IsMoving = false;
         Model.CanCatchPlayer = false;
+        Model.IsPlayerCathced = false;
     }
 
     [ContextMenu("Enterrogate()")]

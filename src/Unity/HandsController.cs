@@ -1,3 +1,4 @@
+using Controllers;
 using Managers;
 using UnityEngine;
 using Zenject;

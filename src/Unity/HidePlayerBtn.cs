@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UI;
 using Controllers;
 using Managers;
 using Zenject;

@@ -13,7 +13,7 @@ namespace Unity {
 
         protected override void OnStart() {
             _btnImage = GetComponent<Image>();
-            ButtonManager.Add(this);
+            ButtonManager.Add(this, true);
         }
 
         /// <summary>

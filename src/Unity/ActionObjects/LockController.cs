@@ -3,7 +3,6 @@ using Managers;
 using UnityEngine;
 using Zenject;
 using System.Collections.Generic;
-using JackSParrot.Utils;
 
 namespace Unity.ActionObjects {
     public class LockController : ActionObject, IPersistController

@@ -1,0 +1,7 @@
+namespace Misc
+{
+    public interface ICharacterLocation
+    {
+        Location Location { get; set; }
+    }
+}

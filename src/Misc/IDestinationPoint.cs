@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Misc
+{
+    public interface IDestinationPoint
+    {
+        Vector3 PointPosition { get; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Misc
+{
+    public enum Location
+    {
+        FirstFloor,
+        SecondFloor
+    }
+}

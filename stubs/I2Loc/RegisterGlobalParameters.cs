@@ -1,0 +1,24 @@
+// Stand-in for I2 Localization's RegisterGlobalParameters (paid asset): a small working replacement.
+using UnityEngine;
+
+namespace I2.Loc
+{
+    public class RegisterGlobalParameters : MonoBehaviour
+    {
+        public virtual void OnEnable()
+        {
+            if (!LocalizationManager.ParamManagers.Contains(this))
+                LocalizationManager.ParamManagers.Add(this);
+        }
+
+        public virtual void OnDisable()
+        {
+            LocalizationManager.ParamManagers.Remove(this);
+        }
+
+        public virtual string GetParameterValue(string ParamName)
+        {
+            return null;
+        }
+    }
+}

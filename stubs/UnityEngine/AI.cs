@@ -1,0 +1,49 @@
+// Stand-in for Unity's navigation: an agent walks straight toward its destination on its own height; no navmesh.
+namespace UnityEngine.AI
+{
+    public class NavMeshAgent : Behaviour, IEngineTicked
+    {
+        Vector3 _destination;
+        bool _hasPath;
+        public float speed { get; set; } = 3.5f;
+        public bool isStopped { get; set; }
+        public bool updateRotation { get; set; } = true;
+        public bool isOnNavMesh => enabled && gameObject.activeInHierarchy;
+        public Vector3 destination { get => _hasPath ? _destination : transform.position; set { _destination = value; _hasPath = true; } }
+        public Vector3 steeringTarget => destination;
+        public float remainingDistance => _hasPath ? Vector3.Distance(Flat(_destination), transform.position) : 0f;
+        public bool Warp(Vector3 position) { transform.position = position; _hasPath = false; return true; }
+        public void ResetPath() { _hasPath = false; }
+
+        Vector3 Flat(Vector3 p) => new Vector3(p.x, transform.position.y, p.z);
+
+        void IEngineTicked.EngineTick()
+        {
+            if (!enabled || isStopped || !_hasPath) return;
+            transform.position = Vector3.MoveTowards(transform.position, Flat(_destination), speed * Time.deltaTime);
+        }
+    }
+
+    public class NavMeshObstacle : Behaviour
+    {
+        public bool carving { get; set; }
+    }
+
+    public struct NavMeshHit
+    {
+        public Vector3 position { get; set; }
+        public bool hit { get; set; }
+    }
+
+    public static class NavMesh
+    {
+        public const int AllAreas = -1;
+
+        /// <summary>Every point counts as walkable, so the point itself is given back.</summary>
+        public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
+        {
+            hit = new NavMeshHit { position = sourcePosition, hit = true };
+            return true;
+        }
+    }
+}
