@@ -275,15 +275,15 @@ namespace Host
                 ("_door", cageDoor), ("_animScene", animScene), ("_showComixEnd", comix), ("_endSceneName", ComicsEnd)));
 
             // The hiding place.
-            var wardrobe = Obj("Wardrobe", null, new Vector3(8, 0, 0));
+            var wardrobe = Obj("Wardrobe", null, new Vector3(-8, 0, 3));
             Box(wardrobe, new Vector3(0, 1, 0), new Vector3(1.6f, 2, 1.6f), true);
-            var wardrobeCam = Cam("WardrobeCamera", wardrobe.transform, new Vector3(0, 1.5f, 0), new Vector3(0, 270, 0));
+            var wardrobeCam = Cam("WardrobeCamera", wardrobe.transform, new Vector3(0, 1.5f, 0), new Vector3(0, 90, 0));
             wardrobeCam.gameObject.AddComponent<AudioListener>();
             wardrobeCam.gameObject.AddComponent<FlareLayer>();
             Add<HiddingPlaceScript>(wardrobe, ("_camera", wardrobeCam), ("_canMoveCamera", true),
-                ("_motherPatrolPosition", Obj("WardrobeFront", wardrobe.transform, new Vector3(-1.2f, 0, 0)).transform),
-                ("_playerDeadPlace", Obj("WardrobeDeadPlace", wardrobe.transform, new Vector3(-0.6f, 0, 0)).transform),
-                ("_motherKillPlayerPlace", Obj("WardrobeKillPlace", wardrobe.transform, new Vector3(-1.4f, 0, 0)).transform));
+                ("_motherPatrolPosition", Obj("WardrobeFront", wardrobe.transform, new Vector3(1.2f, 0, 0)).transform),
+                ("_playerDeadPlace", Obj("WardrobeDeadPlace", wardrobe.transform, new Vector3(0.6f, 0, 0)).transform),
+                ("_motherKillPlayerPlace", Obj("WardrobeKillPlace", wardrobe.transform, new Vector3(1.4f, 0, 0)).transform));
 
             // Scene components.
             var cellarLight = Obj("CellarLight", null, null, null, false);

@@ -30,6 +30,7 @@ namespace Host
             var hintGui = hintView.AddComponent<HintGui>();
             var hintFrView = View(ui, "HintGuiFR");
             var hintGuiFr = hintFrView.AddComponent<HintGuiForRandom>();
+            var options = Options(ui, true);
             var death = View(ui, "Death");
             var deathUi = death.AddComponent<DeathUi>();
 
@@ -58,6 +59,10 @@ namespace Host
                 ("_pauseSprite", new Sprite("icon_pause")), ("_continueSprite", new Sprite("icon_continue")));
             var sensPanel = Ui("SensPanel", inGame.transform, null, false);
             var sensitivity = sensPanel.AddComponent<PanelSensetivityController>();
+            var sensSlider = Ui("PanelSensSlider", sensPanel.transform).AddComponent<Slider>();
+            sensSlider.minValue = 1;
+            sensSlider.maxValue = 30;
+            sensSlider.onValueChanged.AddListener(options.SensChanged);
             Btn<ToolBtn>("ToolBtn", inGame.transform, true, ("panelSensetivity", sensitivity));
             Button("OptionsBtn", inGame.transform, () => ViewController.ShowViewItem("UI/Options"));
             Button("MenuBtn", inGame.transform, () => ViewController.ShowViewItem("UI/Exit"));
@@ -118,7 +123,6 @@ namespace Host
             Set(deathUi, "respawn", respawn.gameObject);
             Set(deathUi, "restart", Button("DeathRestartBtn", death.transform, deathUi.OnClickRestart).gameObject);
 
-            Options(ui, true);
             var exit = View(ui, "Exit");
             var exitUi = exit.AddComponent<ExitUi>();
             Button("GotoMenuBtn", exit.transform, exitUi.GotoMainMenu);

@@ -1,5 +1,6 @@
 // The start: reads one command a line from standard input, echoes it, and runs it; end of input quits.
 using System;
+using System.Globalization;
 
 namespace Host
 {
@@ -7,6 +8,7 @@ namespace Host
     {
         public static int Main()
         {
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
             var host = new GameHost();
             host.Start();
             string line;

@@ -38,6 +38,8 @@ namespace Host
             var toggles = Live<Toggle>().Select(t => $"{t.name} {(t.isOn ? "on" : "off")}")
                 .Concat(Live<Slider>().Select(t => $"{t.name} {t.value:0.##}")).ToList();
             if (toggles.Count > 0) s.AppendLine("controls: " + string.Join(", ", toggles));
+            var music = Engine.AllObjects.SelectMany(g => g.GetComponents<Music>()).ToList();
+            if (music.Count > 0) s.AppendLine($"music: {music.Count} object(s), {(Music.inst != null && Music.inst.isEnabled ? "on" : "muted")}");
             s.AppendLine("cameras: " + string.Join(", ", Live<Camera>().Where(c => c.enabled).Select(c => c.name)));
 
             var player = Live<PlayerController>().FirstOrDefault();
