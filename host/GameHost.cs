@@ -4,8 +4,6 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using Controllers;
-using Unity.ActionObjects;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -147,11 +145,8 @@ namespace Host
             if (go == null) _out.WriteLine($"error: no object named '{name}'");
             else if (c == null) _out.WriteLine($"error: '{name}' is not a {typeof(T).Name}");
             else if (!go.activeInHierarchy) _out.WriteLine($"error: '{name}' is not on screen");
-            else if (Time.timeScale == 0 && !PausedUiAllows(go)) _out.WriteLine($"error: '{name}' does not answer while paused");
             else return c;
             return null;
         }
-
-        static bool PausedUiAllows(GameObject go) => true;
     }
 }

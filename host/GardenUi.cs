@@ -73,7 +73,8 @@ namespace Host
             ring.AddComponent<Image>().color = Color.yellow;
             var informingRing = ring.AddComponent<InformingRingScript>();
 
-            var hintIcon = Button("HintIcon", inGame.transform, hintGui.OnClickHint).gameObject;
+            var askedByRandomHint = false;
+            var hintIcon = Button("HintIcon", inGame.transform, () => askedByRandomHint = false, hintGui.OnClickHint).gameObject;
             var iconAnim = Anim(hintIcon, "Idle", "Hiden", "WaitAnim", "Show", "Hide");
             iconAnim.AddEvent("Show", 0, "AnimationCallback_Call", "ring_show");
             iconAnim.AddEvent("Hide", 0, "AnimationCallback_Call", "ring_hide");
@@ -82,7 +83,7 @@ namespace Host
             var ringHide = new AnimationCallback.CallbackPair { name = "ring_hide" };
             ringHide.onCallbackCall.AddListener(informingRing.Hide);
             Add<AnimationCallback>(hintIcon, ("callbackList", new List<AnimationCallback.CallbackPair> { ringShow, ringHide }));
-            var hintIconFr = Button("HintIconFR", inGame.transform, hintGuiFr.OnClickHint).gameObject;
+            var hintIconFr = Button("HintIconFR", inGame.transform, () => askedByRandomHint = true, hintGuiFr.OnClickHint).gameObject;
             Anim(hintIconFr, "Idle", "Hiden", "WaitAnim", "Show", "Hide");
             Add<InGameUi>(inGame, ("movingController", moving), ("actionBtn", action), ("hideBtn", hide), ("showBtn", show), ("hidenCamController", hidenCam));
 
@@ -132,7 +133,13 @@ namespace Host
             View(over, "Empty", true).AddComponent<OverEmptyUi>();
             var hintAsk = View(over, "HintVideoAsk");
             hintAsk.AddComponent<HintVideoAskUi>();
-            Button("HintAskOkBtn", hintAsk.transform, hintGui.OnAskOk);
+            // One ask overlay serves both hint icons: its OK opens the hint of the icon that asked.
+            Button("HintAskOkBtn", hintAsk.transform, () =>
+            {
+                if (!askedByRandomHint) { hintGui.OnAskOk(); return; }
+                ViewController.ShowViewItem("Over/Empty");
+                hintGuiFr.OpenHint();
+            });
             Button("HintAskCancelBtn", hintAsk.transform, hintGui.OnAskCancel);
             var respAsk = View(over, "RespVideoAsk");
             respAsk.AddComponent<RespVideoAskUi>();

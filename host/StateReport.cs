@@ -70,6 +70,11 @@ namespace Host
             if (doors.Count > 0) s.AppendLine("doors: " + string.Join(", ", doors));
             var icons = Live<Button>().Where(b => b.name.StartsWith("HintIcon")).Select(b => $"{b.name} {b.GetComponent<Animator>()?.CurrentState ?? "-"}").ToList();
             if (icons.Count > 0) s.AppendLine("hint icons: " + string.Join(", ", icons));
+            var scenery = new[] { "CellarLight", "Barricade", "Curtain", "CutsceneProps", "Piece1", "Piece2", "Piece3" }
+                .Select(GameHost.Find).Where(g => g != null).Select(g => $"{g.name} {(g.activeInHierarchy ? "shown" : "hidden")}").ToList();
+            var ring = Live<InformingRingScript>().FirstOrDefault();
+            if (ring != null) scenery.Add($"InformingRing {(ring.GetComponent<Image>().color.a > 0 ? "shown" : "clear")}");
+            if (scenery.Count > 0) s.AppendLine("scenery: " + string.Join(", ", scenery));
             if (AudioSource.PlayLog.Count > 0)
             {
                 s.AppendLine("sounds: " + string.Join(", ", AudioSource.PlayLog.Distinct().Take(20)));
