@@ -55,12 +55,13 @@ namespace Host
             return cam;
         }
 
-        static DoorScript Door<T>(string name, Vector3 framePos, float width, float degree, string tag, Transform patrol) where T : DoorScript
+        /// <summary>A door swinging on its frame; a trigger around the hinge (tagged like the door) lets the player and her reach it.</summary>
+        static DoorScript Door<T>(string name, Vector3 framePos, float width, float degree, string tag, Transform patrol, bool reachable = true) where T : DoorScript
         {
             var frame = Obj(name + "Frame", null, framePos);
             var door = Obj(name, frame.transform, new Vector3(-width / 2, 0, 0), tag);
             Box(door, new Vector3(width / 2, 1.1f, 0), new Vector3(width, 2.2f, 0.1f));
-            Box(door, new Vector3(width / 2, 1.1f, 0), new Vector3(width + 0.4f, 2.2f, 2f), true);
+            if (reachable) Box(door, new Vector3(0, 1.1f, 0), new Vector3(2 * width + 0.4f, 2.2f, 2 * width + 0.4f), true);
             Audio(door);
             door.AddComponent<NavMeshObstacle>();
             return Add<T>(door, ("_doorOpeningDegree", degree), ("_patrolPosition", patrol), ("openSound", new AudioClip("door_open")), ("closeSound", new AudioClip("door_close")));
@@ -222,7 +223,7 @@ namespace Host
             cutters.disableHintFR = cuttersHint;
 
             // The cage and its locks, the code lock, the falling panel.
-            var cageDoor = Door<DoorScript>("CageDoor", new Vector3(-7, 0, -6), 1.5f, 100, "Untagged", Obj("CagePatrolPos", null, new Vector3(-7, 0, -5)).transform);
+            var cageDoor = Door<DoorScript>("CageDoor", new Vector3(-7, 0, -6), 1.5f, 100, "Untagged", Obj("CagePatrolPos", null, new Vector3(-7, 0, -5)).transform, false);
             var padlock = ActionArea("Padlock", new Vector3(-6, 1, -4.6f), new Vector3(0.2f, 0.2f, 0.2f));
             padlock.AddComponent<Rigidbody>().isKinematic = true;
             Add<PlayOnDrop>(padlock, ("source", Audio(padlock, "lock_drop")));
