@@ -11,9 +11,6 @@ namespace UnityEngine.AI
         public bool isOnNavMesh => enabled && gameObject.activeInHierarchy;
         public Vector3 destination { get => _hasPath ? _destination : transform.position; set { _destination = value; _hasPath = true; } }
         public Vector3 steeringTarget => destination;
-        public float remainingDistance => _hasPath ? Vector3.Distance(Flat(_destination), transform.position) : 0f;
-        public bool Warp(Vector3 position) { transform.position = position; _hasPath = false; return true; }
-        public void ResetPath() { _hasPath = false; }
 
         Vector3 Flat(Vector3 p) => new Vector3(p.x, transform.position.y, p.z);
 
@@ -37,8 +34,6 @@ namespace UnityEngine.AI
 
     public static class NavMesh
     {
-        public const int AllAreas = -1;
-
         /// <summary>Every point counts as walkable, so the point itself is given back.</summary>
         public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
         {

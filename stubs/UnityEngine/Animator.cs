@@ -70,8 +70,6 @@ namespace UnityEngine
         public bool GetBool(string name) => _parameters.TryGetValue(name, out var v) && v is bool b && b;
         public void SetFloat(string name, float value) => _parameters[name] = value;
         public float GetFloat(string name) => _parameters.TryGetValue(name, out var v) && v is float f ? f : 0f;
-        public void SetInteger(string name, int value) => _parameters[name] = value;
-        public void Play(string stateName) { if (_states.TryGetValue(stateName, out var s)) Enter(s); }
 
         void Enter(State state)
         {

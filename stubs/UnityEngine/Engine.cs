@@ -21,7 +21,6 @@ namespace UnityEngine
 
         public static bool IsLoading { get; private set; }
         public static SceneManagement.Scene ActiveScene { get; private set; }
-        public static int ErrorCount { get; private set; }
         public static IEnumerable<GameObject> AllObjects => _objects.Where(g => !g._destroyed).ToArray();
         public static IEnumerable<GameObject> SceneObjects => _objects.Where(g => !g._destroyed && !g.transform.root.gameObject._dontDestroy).ToArray();
         public static IReadOnlyList<string> SceneNames => _scenes.Select(s => s.name).ToList();
@@ -176,7 +175,6 @@ namespace UnityEngine
             catch (Exception e)
             {
                 while (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
-                ErrorCount++;
                 Debug.LogError($"{e.GetType().Name}: {e.Message} ({context?.name})\n{e.StackTrace}");
             }
         }

@@ -29,7 +29,6 @@ namespace UnityEngine
             _startedAt = Time.unscaledTime;
             if (clip != null) PlayLog.Add($"{name}: {clip.name}{(mute ? " (muted)" : "")}");
         }
-        public void PlayOneShot(AudioClip oneShot) { if (oneShot != null) PlayLog.Add($"{name}: {oneShot.name}{(mute ? " (muted)" : "")}"); }
         public void Stop() { _playing = false; }
     }
 
@@ -38,7 +37,6 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public float fieldOfView { get; set; } = 60f;
         public static Camera main => Engine.Live<Camera>().FirstOrDefault(c => c.isActiveAndEnabled && c.CompareTag("MainCamera"));
     }
 
@@ -70,8 +68,6 @@ namespace UnityEngine
     public class CanvasGroup : Behaviour
     {
         public float alpha { get; set; } = 1f;
-        public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
     }
 }
 
