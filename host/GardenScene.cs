@@ -214,12 +214,16 @@ namespace Host
             var cutters = Item<ItemController>("Cutters", items, new Vector3(-8, 0.15f, 8));
             var screwdriver = Item<ItemController>("Screwdriver", items, new Vector3(7, 0.15f, 7));
             var spots = new List<Transform>();
+            var spotCams = new List<Transform>();
             foreach (var (n, p) in new[] { ("CuttersSpotA", new Vector3(-8, 0.15f, 8)), ("CuttersSpotB", new Vector3(8, 0.15f, -5)), ("CuttersSpotC", new Vector3(-8, 0.15f, -1)) })
+            {
                 spots.Add(Obj(n, null, p).transform);
+                spotCams.Add(Cam(n + "Camera", null, p + new Vector3(1.5f, 2, 0), new Vector3(53, 270, 0)).transform);
+            }
             Add<RandomPlacement>(Obj("RandomPlacement"), ("autoSet", RandomPlacement.AutoSet.AtStart),
                 ("itemInfos", new List<RandomPlacement.ItemInfo> { new RandomPlacement.ItemInfo { trItem = cutters.transform, randPositions = spots } }));
             var cuttersHint = Obj("CuttersHint").AddComponent<HintForRandom>();
-            cuttersHint.itemInfos = new List<HintForRandom.ItemInfo> { new HintForRandom.ItemInfo { trItem = cutters.transform, camList = spots } };
+            cuttersHint.itemInfos = new List<HintForRandom.ItemInfo> { new HintForRandom.ItemInfo { trItem = cutters.transform, camList = spotCams } };
             cutters.disableHintFR = cuttersHint;
 
             // The cage and its locks, the code lock, the falling panel.

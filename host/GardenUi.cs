@@ -78,6 +78,9 @@ namespace Host
             var iconAnim = Anim(hintIcon, "Idle", "Hiden", "WaitAnim", "Show", "Hide");
             iconAnim.AddEvent("Show", 0, "AnimationCallback_Call", "ring_show");
             iconAnim.AddEvent("Hide", 0, "AnimationCallback_Call", "ring_hide");
+            // The icon's default state: hidden, with the ring cleared.
+            iconAnim.AddEvent("Hiden", 0, "AnimationCallback_Call", "ring_hide");
+            iconAnim.SetTrigger("Hiden");
             var ringShow = new AnimationCallback.CallbackPair { name = "ring_show" };
             ringShow.onCallbackCall.AddListener(informingRing.Show);
             var ringHide = new AnimationCallback.CallbackPair { name = "ring_hide" };
@@ -95,7 +98,7 @@ namespace Host
             Set(hintGui, "showWindow", window);
             Set(hintGui, "fader", fader);
             Set(hintGuiFr, "hintIcon", hintIconFr);
-            Button("CloseHintFRBtn", hintFrView.transform, hintGui.OnAskCancel, () => ViewController.ShowViewItem("UI/InGame"));
+            Button("CloseHintFRBtn", hintFrView.transform, hintGuiFr.CloseHint);
 
             // Code lock keypad.
             var codeView = View(ui, "CodeLock");
@@ -134,12 +137,7 @@ namespace Host
             var hintAsk = View(over, "HintVideoAsk");
             hintAsk.AddComponent<HintVideoAskUi>();
             // One ask overlay serves both hint icons: its OK opens the hint of the icon that asked.
-            Button("HintAskOkBtn", hintAsk.transform, () =>
-            {
-                if (!askedByRandomHint) { hintGui.OnAskOk(); return; }
-                ViewController.ShowViewItem("Over/Empty");
-                hintGuiFr.OpenHint();
-            });
+            Button("HintAskOkBtn", hintAsk.transform, () => { if (askedByRandomHint) hintGuiFr.OnAskOk(); else hintGui.OnAskOk(); });
             Button("HintAskCancelBtn", hintAsk.transform, hintGui.OnAskCancel);
             var respAsk = View(over, "RespVideoAsk");
             respAsk.AddComponent<RespVideoAskUi>();

@@ -151,7 +151,7 @@ namespace Host
             "Ghost" => "Ghost: she never comes in.",
             "Easy" => "Easy: slow, and no code lock.",
             "Normal" => "Normal.",
-            _ => "Hard: she is fast and comes in early."
+            _ => "Hard: she is fast."
         };
 
         static Text Localized(string name, Transform parent, string term)

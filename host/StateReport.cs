@@ -40,7 +40,7 @@ namespace Host
             if (toggles.Count > 0) s.AppendLine("controls: " + string.Join(", ", toggles));
             var music = Engine.AllObjects.SelectMany(g => g.GetComponents<Music>()).ToList();
             if (music.Count > 0) s.AppendLine($"music: {music.Count} object(s), {(Music.inst != null && Music.inst.isEnabled ? "on" : "muted")}");
-            s.AppendLine("cameras: " + string.Join(", ", Live<Camera>().Where(c => c.enabled).Select(c => c.name)));
+            s.AppendLine("cameras: " + string.Join(", ", Live<Camera>().Where(c => c.enabled).Select(c => $"{c.name} pitch {c.transform.eulerAngles.x:F0}")));
 
             var player = Live<PlayerController>().FirstOrDefault();
             if (player != null)

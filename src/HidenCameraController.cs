@@ -4,7 +4,7 @@ using Zenject;
 
 /// <summary>
 /// Drag-to-look for a hiding place's camera: horizontal drag turns it around world up, vertical
-/// drag pitches it.
+/// drag pitches it within PlayerConfig's cameraViev limits.
 /// </summary>
 public class HidenCameraController : MonoBehaviour, IDragHandler
 {
@@ -19,8 +19,9 @@ public class HidenCameraController : MonoBehaviour, IDragHandler
             return;
 
         float speed = _playerConfig.CameraRotationSpeed * Time.deltaTime;
-        var camTransform = CurrentCamera.transform;
-        camTransform.Rotate(Vector3.up, eventData.delta.x * speed, Space.World);
-        camTransform.Rotate(Vector3.right, -eventData.delta.y * speed);
+        var euler = CurrentCamera.transform.eulerAngles;
+        var limits = _playerConfig.cameraViev;
+        var pitch = Mathf.Clamp(Mathf.DeltaAngle(0, euler.x) - eventData.delta.y * speed, limits.GetVerticalMaxUp - 360, limits.GetVerticalMaxDown);
+        CurrentCamera.transform.eulerAngles = new Vector3(pitch, euler.y + eventData.delta.x * speed, euler.z);
     }
 }

@@ -23,6 +23,7 @@ public class HintForRandom : MonoBehaviour
 
     /// <summary>
     /// Marks every entry whose trItem is this item's transform; no match leaves the list unchanged.
+    /// With no entry left to show, the hint leaves HintGuiForRandom and its icon hides.
     /// </summary>
     public void DisableHintFor(ItemController itCon)
     {
@@ -36,6 +37,8 @@ public class HintForRandom : MonoBehaviour
                 itInfo.isNeedToShow = false;
             }
         }
+        if (!itemInfos.Exists(info => info.isNeedToShow))
+            HintGuiForRandom.inst.OnHintAreaExit(this);
     }
 
     [System.NonSerialized] public int currItem;

@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Controllers;
 using System;
+using Zenject;
 
 /// <summary>
 /// Hint GUI class that handles all the GUI behaviour connected with Hints.
@@ -21,6 +22,11 @@ public class HintGuiForRandom : ViewItemBehaviour
 
     [NonSerialized]
     public float iconWasAnimated;
+
+    [Inject]
+    private PlayerController playerCon;
+
+    Camera itemCam;
 
     Animator _hintAnim;
     protected Animator hintAnim
@@ -102,12 +108,14 @@ public class HintGuiForRandom : ViewItemBehaviour
     }
 
     /// <summary>
-    /// Sets timeScale 0 in both paths; restoring it is left to the shown views.
+    /// Sets timeScale 0 in both paths; CloseHint or the ask's cancel restores it. The hint shows
+    /// its first item that still needs showing.
     /// </summary>
     public void OnClickHint()
     {
         if (currentHint != null)
         {
+            currentHint.currItem = currentHint.itemInfos.FindIndex(info => info.isNeedToShow);
             Time.timeScale = 0;
             if (currentHint.isNeedVideo && MonetizeLogic.inst.IsNeedVideoForHints())
                 ViewController.ShowViewItem("Over/HintVideoAsk");
@@ -116,18 +124,34 @@ public class HintGuiForRandom : ViewItemBehaviour
         }
     }
 
+    public void OnAskOk()
+    {
+        // isNeedVideo is cleared after opening, so this hint skips the video prompt next time.
+        ViewController.ShowViewItem("Over/Empty");
+        OpenHint();
+        currentHint.isNeedVideo = false;
+    }
+
     /// <summary>
-    /// Only switches view; no camera work is done here.
+    /// Shows the camera nearest the current item in place of the player's camera.
     /// </summary>
     public void OpenHint()
     {
         ViewController.ShowViewItem("UI/HintGuiFR");
+        itemCam = currentHint.GetCameraForItem(currentHint.currItem).GetComponent<Camera>();
+        playerCon.SetPlayerCamEnable(false);
+        itemCam.gameObject.ControllActive(true);
+        itemCam.ControllEnabled(true);
     }
 
     public void CloseHint()
     {
         // Only stops a coroutine started by that name on this component.
         StopCoroutine("HintOpening");
+        itemCam.enabled = false;
+        playerCon.SetPlayerCamEnable(true);
+        Time.timeScale = 1;
+        ViewController.ShowViewItem("UI/InGame");
     }
 
     void Update()

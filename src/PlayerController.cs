@@ -51,7 +51,7 @@ public class PlayerController : CreatureController<Controllers.Model.Player>
 
     private void Update()
     {
-        if (!Active || GlobalVariables.GameEnded)
+        if (!Active || GlobalVariables.GameEnded || Time.timeScale == 0)
         {
             _stepsImitation.Stop();
             return;
@@ -86,18 +86,10 @@ public class PlayerController : CreatureController<Controllers.Model.Player>
     private void OnTriggerEnter(Collider other)
     {
         var item = other.GetComponent<CommonItemController>();
-        if (item != null && item != _hands.Item)
-        {
-            _currentItem = item;
-            item.Execute();
-        }
-
         var door = other.GetComponent<DoorScript>();
-        if (door != null)
-        {
-            _currentDoor = door;
-            ShowDoorBtn(door);
-        }
+        if (item != null && item != _hands.Item) { _currentItem = item; }
+        if (door != null) { _currentDoor = door; }
+        if ((item != null && item == _currentItem) || door != null) { ShowCurrentButtons(); }
     }
 
     /// <summary>
@@ -115,12 +107,24 @@ public class PlayerController : CreatureController<Controllers.Model.Player>
 
         if (leftItem) { _currentItem = null; }
         if (leftDoor) { _currentDoor = null; }
+        ShowCurrentButtons();
+    }
 
-        if (_hands.HasItem)
-            _buttonManager.HideAllTempExcept(typeof(DropBtn), typeof(ActionBtn));
-        else
-            _buttonManager.HideAllTemp();
-
+    /// <summary>
+    /// Items and doors show their buttons for the current ones only, and none while hidden or dead;
+    /// the held item's drop and action buttons stay.
+    /// </summary>
+    private void ShowCurrentButtons()
+    {
+        _buttonManager.Disable(typeof(PickUpBtn));
+        _buttonManager.Disable(typeof(HidePlayerBtn));
+        _buttonManager.Disable(typeof(DoorBtn));
+        if (!_hands.HasItem)
+        {
+            _buttonManager.Disable(typeof(DropBtn));
+            _buttonManager.Disable(typeof(ActionBtn));
+        }
+        if (!Active) { return; }
         if (_currentItem != null) { _currentItem.Execute(); }
         if (_currentDoor != null) { ShowDoorBtn(_currentDoor); }
     }
@@ -165,6 +169,7 @@ public class PlayerController : CreatureController<Controllers.Model.Player>
     {
         Model.IsHidden = !seen;
         Active = false;
+        ShowCurrentButtons();
         _stepsImitation.Stop();
         _hiddingPlace = Model.HiddingPlace;
         _hiddingPlace.GetIn();
@@ -180,6 +185,7 @@ public class PlayerController : CreatureController<Controllers.Model.Player>
         _hiddingPlace = null;
         Model.IsHidden = false;
         Active = true;
+        ShowCurrentButtons();
         SetPlayerCamEnable(true);
     }
 }

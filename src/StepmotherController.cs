@@ -325,7 +325,7 @@ public class StepmotherController : CreatureController<Stepmother>
         }void StRunToPlayer_Update() {
             lastSawPlayerPoint = _playerController.GroundCheckerPosition;
             _navMeshAgent.destination = lastSawPlayerPoint;
-            Model.IsPlayerCathced = Model.CanCatchPlayer && Vector3.Distance(transform.position, _playerController.transform.position) < _stepmotherConfig.DistanceToKill;
+            Model.IsPlayerCathced = Model.CanCatchPlayer && _playerController.Active && Vector3.Distance(transform.position, _playerController.transform.position) < _stepmotherConfig.DistanceToKill;
         }void StRunToPlayer_OnExit() {
         }
         void StRunToLSPP_OnEnter() {

@@ -1,4 +1,5 @@
 // Issue 9: hints, pause, the sensitivity panel, in-game options, exit and the empty overlay.
+using System.Linq;
 using Host;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -18,6 +19,7 @@ namespace Tests
             G.Load(Scenes.Garden, 0);
             var cam = G.C<Camera>("KeyHintCamera");
             var pose = cam.transform.position;
+            Assert.Equal(Color.clear, G.C<Image>("InformingRing").color);
             G.Put(G.O("Pot").transform.position + new Vector3(-0.5f, -0.95f, 0));
             G.Run("wait 0.2");
             Assert.Equal("Show", Icon("HintIcon"));
@@ -48,8 +50,18 @@ namespace Tests
             G.Run("click HintIconFR");
             if (!unlocked) G.Run("click HintAskOkBtn");
             Assert.Equal(("HintGuiFR", 0f), (G.View("UI"), Time.timeScale));
+            var cutters = G.O("Cutters").transform.position;
+            var cam = Assert.Single(Object.FindObjectsOfType<Camera>(), c => c.enabled);
+            Assert.Equal(cam, Object.FindObjectsOfType<Camera>().Where(c => c.name.StartsWith("CuttersSpot")).OrderBy(c => Vector3.Distance(c.transform.position, cutters)).First());
             G.Run("click CloseHintFRBtn");
             Assert.Equal(("InGame", 1f), (G.View("UI"), Time.timeScale));
+            Assert.True(G.Player.cams[0].enabled && !cam.enabled);
+            G.Run("click HintIconFR");
+            Assert.Equal("HintGuiFR", G.View("UI"));
+            G.Run("click CloseHintFRBtn");
+            G.Hold("Cutters");
+            G.Run("wait 0.2", "click HintIconFR");
+            Assert.Equal(("Hide", "InGame", 1f), (Icon("HintIconFR"), G.View("UI"), Time.timeScale));
             Purchaser.isUnlockBought = false;
         }
 

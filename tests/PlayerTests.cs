@@ -26,6 +26,8 @@ namespace Tests
             Assert.Equal(PlayerWalkingMode.Crouch, p.WalkingMode);
             Assert.False(G.Heard("player_step"));
             PlayerStepsFeature.inst.isEnabled = true;
+            G.Run("click PauseBtn", "joystick 0 40", "wait 1", "joystick release", "click PauseBtn");
+            Assert.False(G.Heard("player_step"));
         }
 
         [Fact]
@@ -57,6 +59,12 @@ namespace Tests
             Assert.True(G.Until(() => !G.Shown("Pot"), 3));
             Assert.Equal("stChecking", G.General);
             Assert.True(G.Heard("Pot: item_grass"));
+            G.Hide();
+            Assert.True(G.Until(() => G.Simple == "stSayVerifyPhrase", 10), G.Simple);
+            G.Run("click ShowPlayerBtn");
+            var m = G.Mother.transform;
+            G.Put(m.position + m.forward * 3);
+            Assert.Equal("stAttacking", G.General);
             Assert.NotNull(G.O("BrokenPot(Clone)"));
             Assert.Equal(G.O("Pot").transform.position, G.O("Key").transform.position);
             G.Run("wait 6");
@@ -76,6 +84,25 @@ namespace Tests
         }
 
         [Fact]
+        public void Item_and_door_buttons_show_for_the_current_one_only_and_none_while_hidden()
+        {
+            G.Load(Scenes.Garden, 0);
+            G.Put(G.O("Pot").transform.position + new Vector3(-0.5f, -0.95f, 0));
+            Assert.True(G.Shown("PickUpBtn"));
+            G.Put(Vector3.zero);
+            Assert.True(G.Shown("ToolBtn") && !G.Shown("PickUpBtn"));
+            G.O("Screwdriver").transform.position = new Vector3(-7.3f, 0.15f, 3);
+            G.Put(new Vector3(-6.5f, 0, 3));
+            Assert.True(G.Shown("PickUpBtn") && !G.Shown("HidePlayerBtn"));
+            G.Put(new Vector3(-7.4f, 0, 3));
+            Assert.True(G.Shown("HidePlayerBtn") && !G.Shown("PickUpBtn"));
+            G.Run("click HidePlayerBtn");
+            Assert.False(G.Shown("PickUpBtn") || G.Shown("HidePlayerBtn"));
+            G.Run("click ShowPlayerBtn");
+            Assert.True(G.Shown("HidePlayerBtn") && !G.Shown("PickUpBtn") && G.Shown("ToolBtn"));
+        }
+
+        [Fact]
         public void Hiding_place_takes_the_camera_and_leaving_gives_it_back()
         {
             G.Load(Scenes.Garden, 0);
@@ -86,6 +113,11 @@ namespace Tests
             var yaw = cam.transform.eulerAngles.y;
             G.Run("drag HidenCamArea 10 0");
             Assert.NotEqual(yaw, cam.transform.eulerAngles.y);
+            var cfg = G.Project.Resolve<PlayerConfig>();
+            G.Run("drag HidenCamArea 0 -250", "drag HidenCamArea 0 -250");
+            Assert.Equal(cfg.cameraViev.GetVerticalMaxDown, cam.transform.eulerAngles.x, 1);
+            G.Run("drag HidenCamArea 0 250", "drag HidenCamArea 0 250", "drag HidenCamArea 0 250");
+            Assert.Equal(cfg.cameraViev.GetVerticalMaxUp, cam.transform.eulerAngles.x, 1);
             G.Run("click ShowPlayerBtn");
             Assert.True(!G.Player.Model.IsHidden && !cam.enabled && G.Player.cams[0].enabled && G.Player.Active);
         }

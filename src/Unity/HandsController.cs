@@ -52,6 +52,9 @@ namespace Unity {
             if (item.disableHint != null) {
                 item.disableHint.isNeedToShow = false;
             }
+            if (item.disableHintFR != null) {
+                item.disableHintFR.DisableHintFor(item);
+            }
             _globalPersistManager.SetSceneContext("inHands", item.Name);
             Item = item;
             Item.SetItemParent(this.transform);

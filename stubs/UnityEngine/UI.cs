@@ -114,9 +114,9 @@ namespace UnityEngine.UI
     public class Slider : Selectable
     {
         public class SliderEvent : UnityEvent<float> { }
-        float _value;
-        public float minValue { get; set; }
-        public float maxValue { get; set; } = 1f;
+        float _value, _minValue, _maxValue = 1f;
+        public float minValue { get => _minValue; set { _minValue = value; this.value = _value; } }
+        public float maxValue { get => _maxValue; set { _maxValue = value; this.value = _value; } }
         public SliderEvent onValueChanged { get; } = new SliderEvent();
         public float value
         {
