@@ -62,6 +62,7 @@ namespace Host
             var sensSlider = Ui("PanelSensSlider", sensPanel.transform).AddComponent<Slider>();
             sensSlider.minValue = 1;
             sensSlider.maxValue = 30;
+            sensSlider.value = Zenject.ProjectContext.Instance.Container.Resolve<PlayerConfig>().CameraRotationSpeed;
             sensSlider.onValueChanged.AddListener(options.SensChanged);
             Btn<ToolBtn>("ToolBtn", inGame.transform, true, ("panelSensetivity", sensitivity));
             Button("OptionsBtn", inGame.transform, () => ViewController.ShowViewItem("UI/Options"));

@@ -25,6 +25,7 @@ public class PlayerController : CreatureController<Controllers.Model.Player>
     private CommonItemController _currentItem;
     private DoorScript _currentDoor;
     private HiddingPlaceScript _hiddingPlace;
+    private HiddingPlaceScript _placeToHide;
 
     /// <summary>
     /// False while hidden or dead. The object itself always stays active, because the enemy's
@@ -87,9 +88,10 @@ public class PlayerController : CreatureController<Controllers.Model.Player>
     {
         var item = other.GetComponent<CommonItemController>();
         var door = other.GetComponent<DoorScript>();
-        if (item != null && item != _hands.Item) { _currentItem = item; }
+        if (item is HiddingPlaceScript place) { _placeToHide = place; }
+        else if (item != null && item != _hands.Item) { _currentItem = item; }
         if (door != null) { _currentDoor = door; }
-        if ((item != null && item == _currentItem) || door != null) { ShowCurrentButtons(); }
+        if ((item != null && (item == _currentItem || item == _placeToHide)) || door != null) { ShowCurrentButtons(); }
     }
 
     /// <summary>
@@ -102,17 +104,20 @@ public class PlayerController : CreatureController<Controllers.Model.Player>
         var item = other.GetComponent<CommonItemController>();
         var door = other.GetComponent<DoorScript>();
         var leftItem = item != null && item == _currentItem;
+        var leftPlace = item != null && item == _placeToHide;
         var leftDoor = door != null && door == _currentDoor;
-        if (!leftItem && !leftDoor) { return; }
+        if (!leftItem && !leftPlace && !leftDoor) { return; }
 
         if (leftItem) { _currentItem = null; }
+        if (leftPlace) { _placeToHide = null; }
         if (leftDoor) { _currentDoor = null; }
         ShowCurrentButtons();
     }
 
     /// <summary>
     /// Items and doors show their buttons for the current ones only, and none while hidden or dead;
-    /// the held item's drop and action buttons stay.
+    /// the hiding place the player stands in shows its button beside them. The held item's drop and
+    /// action buttons stay.
     /// </summary>
     private void ShowCurrentButtons()
     {
@@ -125,6 +130,7 @@ public class PlayerController : CreatureController<Controllers.Model.Player>
             _buttonManager.Disable(typeof(ActionBtn));
         }
         if (!Active) { return; }
+        if (_placeToHide != null) { _placeToHide.Execute(); }
         if (_currentItem != null) { _currentItem.Execute(); }
         if (_currentDoor != null) { ShowDoorBtn(_currentDoor); }
     }

@@ -98,6 +98,7 @@ namespace Tests
             G.Load(Scenes.Garden, 0);
             G.Run("click ToolBtn");
             Assert.True(G.Shown("SensPanel"));
+            Assert.Equal(G.Project.Resolve<PlayerConfig>().CameraRotationSpeed, G.C<Slider>("PanelSensSlider").value);
             G.Run("click ToolBtn");
             Assert.False(G.Shown("SensPanel"));
             G.Run("click OptionsBtn");

@@ -91,15 +91,20 @@ namespace Tests
             Assert.True(G.Shown("PickUpBtn"));
             G.Put(Vector3.zero);
             Assert.True(G.Shown("ToolBtn") && !G.Shown("PickUpBtn"));
+            G.Put(new Vector3(-7.4f, 0, 3));
+            Assert.True(G.Shown("HidePlayerBtn") && !G.Shown("PickUpBtn"));
             G.O("Screwdriver").transform.position = new Vector3(-7.3f, 0.15f, 3);
+            G.Run("wait 0.1");
+            Assert.True(G.Shown("PickUpBtn") && G.Shown("HidePlayerBtn"));
             G.Put(new Vector3(-6.5f, 0, 3));
             Assert.True(G.Shown("PickUpBtn") && !G.Shown("HidePlayerBtn"));
             G.Put(new Vector3(-7.4f, 0, 3));
-            Assert.True(G.Shown("HidePlayerBtn") && !G.Shown("PickUpBtn"));
             G.Run("click HidePlayerBtn");
             Assert.False(G.Shown("PickUpBtn") || G.Shown("HidePlayerBtn"));
             G.Run("click ShowPlayerBtn");
-            Assert.True(G.Shown("HidePlayerBtn") && !G.Shown("PickUpBtn") && G.Shown("ToolBtn"));
+            Assert.True(G.Shown("HidePlayerBtn") && G.Shown("PickUpBtn") && G.Shown("ToolBtn"));
+            G.Run("click PickUpBtn");
+            Assert.True(G.Shown("HidePlayerBtn") && G.Shown("DropBtn") && !G.Shown("PickUpBtn"));
         }
 
         [Fact]
