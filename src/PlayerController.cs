@@ -24,7 +24,6 @@ public class PlayerController : CreatureController<Controllers.Model.Player>
 
     private CommonItemController _currentItem;
     private DoorScript _currentDoor;
-    private HiddingPlaceScript _hiddingPlace;
     private HiddingPlaceScript _placeToHide;
 
     /// <summary>
@@ -168,8 +167,9 @@ public class PlayerController : CreatureController<Controllers.Model.Player>
     }
 
     /// <summary>
-    /// Model.HiddingPlace is kept, since HidePlayerBtn reads it right after; IsHidden is set
-    /// before GetIn, which reads it.
+    /// Hides in the place the player stands in, which stays set while hidden because leaving a
+    /// trigger is ignored then. Model.HiddingPlace is kept, since HidePlayerBtn reads it right
+    /// after; IsHidden is set before GetIn, which reads it.
     /// </summary>
     public void Hide(bool seen)
     {
@@ -177,18 +177,16 @@ public class PlayerController : CreatureController<Controllers.Model.Player>
         Active = false;
         ShowCurrentButtons();
         _stepsImitation.Stop();
-        _hiddingPlace = Model.HiddingPlace;
-        _hiddingPlace.GetIn();
+        _placeToHide.GetIn();
         SetPlayerCamEnable(false);
     }
 
     public void UnHide()
     {
-        if (_hiddingPlace != null)
+        if (_placeToHide != null)
         {
-            _hiddingPlace.GetOut();
+            _placeToHide.GetOut();
         }
-        _hiddingPlace = null;
         Model.IsHidden = false;
         Active = true;
         ShowCurrentButtons();
