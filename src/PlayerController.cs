@@ -25,12 +25,18 @@ public class PlayerController : CreatureController<Controllers.Model.Player>
     private CommonItemController _currentItem;
     private DoorScript _currentDoor;
     private HiddingPlaceScript _placeToHide;
+    private bool _active = true;
 
     /// <summary>
     /// False while hidden or dead. The object itself always stays active, because the enemy's
-    /// sight ray has to keep hitting it.
+    /// sight ray has to keep hitting it. Each change shows the buttons of what the player stands
+    /// at, so a respawn in a trigger gets them back.
     /// </summary>
-    public bool Active { get; set; } = true;
+    public bool Active
+    {
+        get => _active;
+        set { _active = value; ShowCurrentButtons(); }
+    }
     public Vector3 GroundCheckerPosition => _groundChecker.position;
     public PlayerWalkingMode WalkingMode { get; private set; }
 
@@ -175,7 +181,6 @@ public class PlayerController : CreatureController<Controllers.Model.Player>
     {
         Model.IsHidden = !seen;
         Active = false;
-        ShowCurrentButtons();
         _stepsImitation.Stop();
         _placeToHide.GetIn();
         SetPlayerCamEnable(false);
@@ -189,7 +194,6 @@ public class PlayerController : CreatureController<Controllers.Model.Player>
         }
         Model.IsHidden = false;
         Active = true;
-        ShowCurrentButtons();
         SetPlayerCamEnable(true);
     }
 }

@@ -118,6 +118,10 @@ namespace Tests
             Assert.Equal(("Death", "stKillingInHiddingPlace"), (G.View("UI"), G.General));
             Assert.Equal(G.O("WardrobeDeadPlace").transform.position, G.Player.transform.position);
             Assert.True(G.Player.cams[0].enabled);
+            G.Run("wait 4", "click RespawnBtn", "click RespAskOkBtn");
+            Assert.True(G.Shown("HidePlayerBtn"));
+            G.Run("click HidePlayerBtn");
+            Assert.True(G.Player.Model.IsHidden);
         }
 
         [Theory]
