@@ -9,6 +9,7 @@ using Controllers;
 /// </summary>
 public class HintForRandom : MonoBehaviour
 {
+    [Serializable]
     public class ItemInfo
     {
         public Transform trItem;

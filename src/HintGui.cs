@@ -136,16 +136,15 @@ public class HintGui : ViewItemBehaviour
     {
         ViewController.ShowViewItem("UI/HintGui");
         if (currentHint is HintFR)
-            StartCoroutine(HintOpeningFR());
+            StartCoroutine("HintOpeningFR");
         else
-            StartCoroutine(HintOpening());
+            StartCoroutine("HintOpening");
     }
 
     public void CloseHint()
     {
-        // Stops only coroutines started by name; the opening coroutines here are started by
-        // reference.
         StopCoroutine("HintOpening");
+        StopCoroutine("HintOpeningFR");
         if (currentHint is HintFR)
             StartCoroutine(HintClosingFR());
         else

@@ -26,8 +26,8 @@ public class NonRepeatOrder{
     public void MakeNewOrder(){
         // The last value handed out, or -1 if none, so a new order can avoid starting with it.
         int lastOrderVal = order != null ? ( order.Count > 0 ? order[order.Count - 1] : -1 ) : -1;
-        List<int> temp = new List<int>(OrderLength());
-        order = new List<int>(OrderLength());
+        List<int> temp = new List<int>(Math.Max(0, OrderLength()));
+        order = new List<int>(Math.Max(0, OrderLength()));
         
         for( int i = min; i < max + 1; i++ ){
             temp.Add(i);

@@ -19,7 +19,7 @@ public class ShowFPS : MonoBehaviour
 	void Update(){
 		if( lastSecBegin + 1 <= Time.unscaledTime ){
 			Show();
-			frames = 0;
+			frames = 1;
 			lastSecBegin = Time.unscaledTime;
 		}else{
 			frames++;

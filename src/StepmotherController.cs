@@ -130,9 +130,7 @@ public class StepmotherController : CreatureController<Stepmother>
         var stSayPatrolPhrase           = new StateMachine.State("stSayPatrolPhrase");
         stSayPatrolPhrase.OnEnter       = StSayPatrolPhrase_OnEnter;
         stSayPatrolPhrase.Update        = StSayPatrolPhrase_Update;
-        // Update is assigned twice here, so the exit handler replaces the update handler and this
-        // state is left with no OnExit.
-        stSayPatrolPhrase.Update        = StSayPatrolPhrase_OnExit;
+        stSayPatrolPhrase.OnExit        = StSayPatrolPhrase_OnExit;
         sm.AddState(stSayPatrolPhrase);
 
         var stRunToPlayer               = new StateMachine.State("stRunToPlayer");
@@ -251,7 +249,7 @@ public class StepmotherController : CreatureController<Stepmother>
         StMoveToPoint_Update();
     }
     void StGotoHidingPlace_OnExit() {
-        StMoveToPoint_OnEnter();
+        StMoveToPoint_OnExit();
     }
     #endregion
 
@@ -429,6 +427,7 @@ public class StepmotherController : CreatureController<Stepmother>
         if (str == "stAttacking" && sis != "stSayLosePhrase") { return; }
         if(str == "stEntering") { return; }
         if (str == "stKilling") { return; }
+        if (str == "stKillingInHiddingPlace") { return; }
         StChecking_hearPoint = pos;
         generalStates.SwitchStateTo("stChecking");
         simpleStates.SwitchStateTo("stVerifyPoint");

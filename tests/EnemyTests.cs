@@ -115,6 +115,7 @@ namespace Tests
             G.Run("click HidePlayerBtn");
             Assert.False(G.Player.Model.IsHidden);
             Assert.True(G.Until(() => GlobalVariables.GameEnded, 5), G.General);
+            G.Mother.HearSomeThingAt(front);
             Assert.Equal(("Death", "stKillingInHiddingPlace"), (G.View("UI"), G.General));
             Assert.Equal(G.O("WardrobeDeadPlace").transform.position, G.Player.transform.position);
             Assert.True(G.Player.cams[0].enabled);

@@ -34,6 +34,10 @@ namespace Tests
             G.Run("click CloseHintBtn", "wait 2");
             Assert.Equal(("InGame", 1f), (G.View("UI"), Time.timeScale));
             Assert.True(!cam.enabled && G.Player.cams[0].enabled);
+            G.Run("click HintIcon", "wait 0.5", "click CloseHintBtn");
+            var closedAt = cam.transform.position;
+            G.Run("wait 2");
+            Assert.Equal(closedAt, cam.transform.position);
             G.Run("click PickUpBtn", "wait 0.2");
             Assert.Equal("Hide", Icon("HintIcon"));
             Assert.Equal(Color.clear, G.C<Image>("InformingRing").color);

@@ -46,11 +46,13 @@ namespace Tests
             Assert.Same(garden, Manager("ScenePersistManager"));
             var codes = string.Join(" ", CodeLock.inst.combinations.Select(c => string.Concat(c.code)));
             G.C<Rigidbody>("Panel").isKinematic = false;
+            G.Hold("Screwdriver");
             garden.Save();
             UnityEngine.Random.InitState(99);
             Reload(Scenes.Garden);
             Assert.Same(garden, Manager("ScenePersistManager"));
             Assert.False(G.C<Rigidbody>("Panel").isKinematic);
+            Assert.Equal("Screwdriver", G.Hands.Item?.name);
             Assert.Equal(codes, string.Join(" ", CodeLock.inst.combinations.Select(c => string.Concat(c.code))));
             Reload(Scenes.Menu);
             Assert.NotSame(garden, Manager("ScenePersistManager"));

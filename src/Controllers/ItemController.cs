@@ -192,10 +192,9 @@ namespace Controllers
 			{
                 NavMeshHit sappleHit;
                 // The hit point is raised by 0.5 and snapped to the nav mesh within 3.5 units on
-                // all areas, so the stepmother is sent to a point she can walk to.
-                NavMesh.SamplePosition(this.transform.position+new Vector3(0, 0.5f, 0), out sappleHit, 3.5f, -1);
-
-                _stepmotherContoller.HearSomeThingAt(sappleHit.position);
+                // all areas, so the stepmother is sent to a point she can walk to, or not at all.
+                if (NavMesh.SamplePosition(this.transform.position+new Vector3(0, 0.5f, 0), out sappleHit, 3.5f, -1))
+                    _stepmotherContoller.HearSomeThingAt(sappleHit.position);
                 _isCollisionEnabled = false;
             }
         }

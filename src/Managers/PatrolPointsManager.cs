@@ -75,8 +75,7 @@ namespace Managers
                 if (point.Location == atLocation)
                 {
                     var dist = (point.PointPosition - position).magnitude;
-                    // A len of 0 means no candidate has been found yet.
-                    if (len == 0 || dist < len)
+                    if (result == null || dist < len)
                     {
                         result = point;
                         len = dist;

@@ -58,9 +58,9 @@ namespace Managers
 
             _persistControllers.Add(controller);
             
-            // Runs on every Resolve, after the stored-data load when there is one. So a controller
-            // with saved data gets Load twice: false, then true.
-            controller.Load(new Dictionary<string, object>(), true);
+            // Only a controller with no stored data is loaded as new.
+            if (!_context.ContainsKey(controller.Name))
+                controller.Load(new Dictionary<string, object>(), true);
         }
 
         public object GetSceneContext(string key)

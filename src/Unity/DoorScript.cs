@@ -86,7 +86,7 @@ namespace Unity {
 
         /// <summary>
         /// Ignored while a swing is running. The door opens by +_doorOpeningDegree when the
-        /// creature is on the positive-x side of the parent's local position, and by the negative
+        /// creature is on the positive-x side of the parent's world position, and by the negative
         /// amount otherwise.
         /// </summary>
         public virtual void OpenDoor(Vector3 creaturePosition) {
@@ -100,7 +100,7 @@ namespace Unity {
                 _obstacle.carving = true;
             }
 
-            if ((creaturePosition - _certains.localPosition).x > 0) {
+            if ((creaturePosition - _certains.position).x > 0) {
                 destAngle = Quaternion.Euler(_doorStartAngle + new Vector3(0, _doorOpeningDegree, 0));
                 startAngle = Quaternion.Euler(_doorStartAngle);
 

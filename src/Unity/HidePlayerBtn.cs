@@ -25,6 +25,7 @@ namespace Unity
 
         public override void OnClick()
         {
+            _currentHidePlace = _playerController.Model.HiddingPlace;
             // Hiding is told whether the pursuer is detecting the player right now. If she is, she
             // also learns the hiding spot, so hiding in view does not lose her.
             _playerController.Hide(_stepmotherController.Model.IsPlayerDetectingNow);

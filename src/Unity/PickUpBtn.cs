@@ -22,13 +22,13 @@ namespace Unity
             if (_playerController.Active)
             {
                 _playerController.PickUpItem();
-            }
 
-            // ButtonManager looks the buttons up by type; drop and action appear as this one
-            // hides.
-            ButtonManager.Enable(typeof(DropBtn));
-            ButtonManager.Enable(typeof(Unity.ActionObjects.ActionBtn));
-            Disable();
+                // ButtonManager looks the buttons up by type; drop and action appear as this one
+                // hides.
+                ButtonManager.Enable(typeof(DropBtn));
+                ButtonManager.Enable(typeof(Unity.ActionObjects.ActionBtn));
+                Disable();
+            }
         }
     }
 }
