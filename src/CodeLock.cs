@@ -159,10 +159,8 @@ public class CodeLock : ActionObject, IPersistController
         {
             isOpen = (bool)dictionary["isOpen"];
             Debug.Log("Load() for(;;)");
-            // The literal 3 here and in Save has to match CombCount, or entries are lost or
-            // lookups throw.
-            combinations = new List<Combination>(3);
-            for (int i = 0; i < 3; i++)
+            combinations = new List<Combination>(CombCount);
+            for (int i = 0; i < CombCount; i++)
             {
                 Combination comb = new Combination();
                 var key = "comb" + i + " code";
@@ -183,7 +181,7 @@ public class CodeLock : ActionObject, IPersistController
         var dict = new Dictionary<string, object>();
         dict.Add("isOpen", isOpen);
 
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < CombCount; i++)
         {
             var comb = combinations[i];
 

@@ -30,19 +30,19 @@ public class CodeLockUi : ViewItemBehaviour
     }
     public List<Indicator> indicators;
 
-    List<int> last = new List<int>(4);
+    List<int> last = new List<int>(CodeLock.CombLength);
 
 
     public AudioSource keySound;
 
     void ClearLast()
     {
-        last = new List<int>(4);
+        last = new List<int>(CodeLock.CombLength);
     }
 
     void AddDigitToLast(int digit)
     {
-        if (last.Count >= 4) {
+        if (last.Count >= CodeLock.CombLength) {
             int removeNum = last.Count - 3;  //Делаем хвост размера 3
             last.RemoveRange(0,removeNum); //Удаляем превыш элементы
         }
@@ -51,7 +51,7 @@ public class CodeLockUi : ViewItemBehaviour
 
     public void UpdateIndicators(int animate = -1)
     {
-        for (int i = 0; i < 3; i++) {
+        for (int i = 0; i < CodeLock.CombCount; i++) {
             if (animate == i) {
                 indicators[i].SetPositive(CodeLock.inst.combinations[i].isEntered, true);
             }
@@ -88,7 +88,7 @@ public class CodeLockUi : ViewItemBehaviour
             keySound.Stop();
         }
         keySound.Play();
-        for (int i = 0; i < 3; i++) {
+        for (int i = 0; i < CodeLock.CombCount; i++) {
             CodeLock.Combination com = CodeLock.inst.combinations[i];
             if (com.IsMatchTo(last)) {
                 CodeLock.inst.OnEnterTrueCombination(com);
