@@ -31,8 +31,8 @@ public class DetectMan
     private PlayerController _playerController;
 
 
-    private Vector3 StepmotherPointPosititon { get { return _stepmotherController.ViewPoint.position; } }
-    private Vector3 PlayerPointPosititon { get { return _playerController.ViewPoint.position; } }
+    private Vector3 StepmotherPointPosition { get { return _stepmotherController.ViewPoint.position; } }
+    private Vector3 PlayerPointPosition { get { return _playerController.ViewPoint.position; } }
 
 
     bool isInited;
@@ -50,13 +50,13 @@ public class DetectMan
             return;
 
         Vector3 dist = StepmotherToPlayerVector();
-        var isFarFromStepMother = dist.y < - 1f;  //  dist.y отвечает за расстояние между ними по высоте     
-        var isHeightHighFromStepmother = dist.y > 1f;  //  dist.y отвечает за расстояние между ними по высоте     
+        var isPlayerBelow = dist.y < - 1f;  //  dist.y отвечает за расстояние между ними по высоте     
+        var isPlayerAbove = dist.y > 1f;  //  dist.y отвечает за расстояние между ними по высоте     
         // The same floor is taken to be within 1 unit of height either way.
-        var isSamePlaneLevelWithSM = !isFarFromStepMother && !isHeightHighFromStepmother;
+        var isSamePlaneLevelWithSM = !isPlayerBelow && !isPlayerAbove;
 
 
-        float angel = Vector3.Angle(dist, _stepmotherController.ViewPoint.forward);
+        float angle = Vector3.Angle(dist, _stepmotherController.ViewPoint.forward);
         RaycastHit hit = GetRaycastHit(dist);
 
 
@@ -72,7 +72,7 @@ public class DetectMan
         {
             _stepmotherController.SetSpeachCut(0.07f);
             
-            if(isHeightHighFromStepmother)
+            if(isPlayerAbove)
             {
                 _stepmotherController.SetStepsVolume(0.5f);
             }
@@ -89,7 +89,7 @@ public class DetectMan
             _stepmotherController.Model.IsPlayerDetectingNow = true;
         }
         else
-        if (_stepmotherController.IsPlayerInViewRadius(angel))
+        if (_stepmotherController.IsPlayerInViewRadius(angle))
         {
             if (IsPlayerHitted(hit) && !_playerController.Model.IsHidden)
             {
@@ -105,19 +105,14 @@ public class DetectMan
             _stepmotherController.Model.IsPlayerDetectingNow = false;
         }
 
-        Debug.DrawRay(StepmotherPointPosititon, dist, _stepmotherController.Model.IsPlayerDetectingNow ? Color.magenta : Color.green);
+        Debug.DrawRay(StepmotherPointPosition, dist, _stepmotherController.Model.IsPlayerDetectingNow ? Color.magenta : Color.green);
     }
 
     private bool IsStepMotherFeelPlayer(ref Vector3 dist, ref RaycastHit hit)
     {
-        bool result = false;
-
-        if (   _stepmotherController.AtFeelDistance(dist.magnitude) 
+        return _stepmotherController.AtFeelDistance(dist.magnitude) 
             && _playerController.Active 
-            && IsPlayerHitted(hit))
-            result = true;
-
-        return result;
+            && IsPlayerHitted(hit);
     }    
 
     private bool IsPlayerHitted(RaycastHit hit)
@@ -130,7 +125,7 @@ public class DetectMan
     private RaycastHit GetRaycastHit(Vector3 stepmotherToPlayerVector)
     {
         RaycastHit hit;
-        var isHitted = Physics.Raycast(StepmotherPointPosititon, stepmotherToPlayerVector, out hit);
+        var isHitted = Physics.Raycast(StepmotherPointPosition, stepmotherToPlayerVector, out hit);
 
         if (isHitted == false)
             throw new Boo.Lang.Runtime.RuntimeException("Player should be alwayes hitted by raycast, if there no objects on raycast path");
@@ -140,6 +135,6 @@ public class DetectMan
     
     private Vector3 StepmotherToPlayerVector()
     {
-        return PlayerPointPosititon - StepmotherPointPosititon;
+        return PlayerPointPosition - StepmotherPointPosition;
     }
 }

@@ -21,9 +21,9 @@ namespace Managers
 
         [Inject] private LastSawPlayerPointController _lastSawPlayerPoint;
 
-        private Vector3 StepmotherPointPosititon => _stepmotherController.ViewPoint.position;
+        private Vector3 StepmotherPointPosition => _stepmotherController.ViewPoint.position;
 
-        private Vector3 PlayerPointPosititon => _playerController.ViewPoint.position;
+        private Vector3 PlayerPointPosition => _playerController.ViewPoint.position;
 
         [Inject]
         public DetectPlayerManager(StepmotherController stepmotherController,
@@ -44,22 +44,18 @@ namespace Managers
         {
             var stepmotherToPlayerVector = StepmotherToPlayerVector();
             
-            Debug.DrawRay(StepmotherPointPosititon, stepmotherToPlayerVector, 
+            Debug.DrawRay(StepmotherPointPosition, stepmotherToPlayerVector, 
                 _stepmotherController.Model.IsPlayerDetectingNow ? Color.magenta : Color.green);
             
-            // Despite the name, this holds the angle in degrees (0..180) between her view forward
-            // and the direction to the player.
-            var dot = Vector3.Angle(stepmotherToPlayerVector, _stepmotherController.ViewPoint.forward);
+            var angle = Vector3.Angle(stepmotherToPlayerVector, _stepmotherController.ViewPoint.forward);
             
             RaycastHit hit = GetRaycastHit(stepmotherToPlayerVector);
 
-            // playerNear means the player is more than 1 unit below her view point. playerFar
-            // means more than 1 unit above.
-            bool playerNear = stepmotherToPlayerVector.y < -1.0f;
-            bool playerFar = stepmotherToPlayerVector.y > 1.0f;
+            bool playerBelow = stepmotherToPlayerVector.y < -1.0f;
+            bool playerAbove = stepmotherToPlayerVector.y > 1.0f;
             // && binds tighter than ||. So full speech and steps apply when the player is within
             // ±1 vertically, or when the ray reaches the player.
-            if (!playerNear && !playerFar || IsPlayerHitted(hit))
+            if (!playerBelow && !playerAbove || IsPlayerHitted(hit))
             {
                 _stepmotherController.SetSpeachCut(1.0f);
                 _stepmotherController.SetStepsVolume(1.0f);
@@ -69,7 +65,7 @@ namespace Managers
                 _stepmotherController.SetSpeachCut(0.07f);
                 // Steps drop to 0.5 only when the player is above. When the player is below, step
                 // volume keeps its previous value.
-                if (playerFar)
+                if (playerAbove)
                 {
                     _stepmotherController.SetStepsVolume(0.5f);
                 }
@@ -87,7 +83,7 @@ namespace Managers
             
             // Inside the view cone, detection needs the ray to reach the player and the player not
             // to be hidden. Otherwise detection is cleared.
-            if (_stepmotherController.IsPlayerInViewRadius(dot))
+            if (_stepmotherController.IsPlayerInViewRadius(angle))
             {
                 if (playerHitted && !_playerController.Model.IsHidden)
                 {
@@ -105,12 +101,7 @@ namespace Managers
 
         private bool IsStepMotherFeelPlayer(ref Vector3 dist, ref RaycastHit hit)
         {
-            bool atFeelDistance = false;
-            if (_stepmotherController.AtFeelDistance(dist.magnitude) && _playerController.Active && IsPlayerHitted(hit))
-            {
-                atFeelDistance = true;
-            }
-            return atFeelDistance;
+            return _stepmotherController.AtFeelDistance(dist.magnitude) && _playerController.Active && IsPlayerHitted(hit);
         }
 
         private bool IsPlayerHitted(RaycastHit hit)
@@ -124,7 +115,7 @@ namespace Managers
         {
             // The ray has unlimited length. If it hits nothing at all, an exception is thrown
             // instead of returning an empty hit.
-            if (!Physics.Raycast(StepmotherPointPosititon, stepmotherToPlayerVector, out var hit))
+            if (!Physics.Raycast(StepmotherPointPosition, stepmotherToPlayerVector, out var hit))
             {
                 throw new RuntimeException("Player should be alwayes hitted by raycast, if there no objects on raycast path");
             }
@@ -136,7 +127,7 @@ namespace Managers
         {
             // Points from her view point to the player's view point. Its length is the distance
             // tested for feel range.
-            return PlayerPointPosititon - StepmotherPointPosititon;
+            return PlayerPointPosition - StepmotherPointPosition;
         }
     }
 }
