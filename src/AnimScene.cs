@@ -13,7 +13,7 @@ public class AnimScene : MonoBehaviour
     public GameObject[] instalationObjects;
     [Inject]private PlayerController _playerCon;
 
-    private const float begimTime = 1f;
+    private const float beginTime = 1f;
     private const float endTime = 0.5f;
 
     private Vector3 animStartCamPos;
@@ -75,7 +75,7 @@ public class AnimScene : MonoBehaviour
             var time = Time.unscaledTime - animStart;
             // SmoothStep eases the blend; at 0.5 s of the 1 s glide, t is 0.5, and the loop ends
             // on the frame t reaches 1.
-            var t = Mathf.Min(1f, time / begimTime);
+            var t = Mathf.Min(1f, time / beginTime);
             t = Mathf.SmoothStep(0f, 1f, t);
 
             cam.transform.position = Vector3.Lerp(startCamPos, destCamPos, t);

@@ -19,8 +19,7 @@ public class DifficultUi: ViewItemBehaviour
     public override void OnShow()
     {
         base.OnShow();
-        var num = Difficulty.levelNum;
-        toggles[num].isOn = true;
+        toggles[Difficulty.levelNum].isOn = true;
     }
 
     public void OnClickBackPlane()
@@ -56,15 +55,15 @@ public class DifficultUi: ViewItemBehaviour
     /// </summary>
     private void Update()
     {
-        var numt = 0;
-        int numDiff = GetLevel();
-        if (numDiff > -1)
+        var descriptionIndex = 0;
+        int level = GetLevel();
+        if (level > -1)
         {
-            if (numDiff != Difficulty.levelNum) Difficulty.levelNum = numDiff;
+            if (level != Difficulty.levelNum) Difficulty.levelNum = level;
             foreach (var description in descriptions)
             {
-                JackUtils.ControllActive(description, numDiff == numt);
-                numt++;
+                JackUtils.ControllActive(description, level == descriptionIndex);
+                descriptionIndex++;
             }
         }
     }

@@ -139,11 +139,11 @@ public class StepmotherController : CreatureController<Stepmother>
         stRunToPlayer.OnExit            = StRunToPlayer_OnExit;
         sm.AddState(stRunToPlayer);
 
-        var StRunToLastSawPlayerPoint       = new StateMachine.State("stRunToLastSawPlayerPoint");
-        StRunToLastSawPlayerPoint.OnEnter   = StRunToLSPP_OnEnter;
-        StRunToLastSawPlayerPoint.Update    = StRunToLSPP_Update;
-        StRunToLastSawPlayerPoint.OnExit    = StRunToLSPP_OnExit;
-        sm.AddState(StRunToLastSawPlayerPoint);
+        var stRunToLastSawPlayerPoint       = new StateMachine.State("stRunToLastSawPlayerPoint");
+        stRunToLastSawPlayerPoint.OnEnter   = StRunToLSPP_OnEnter;
+        stRunToLastSawPlayerPoint.Update    = StRunToLSPP_Update;
+        stRunToLastSawPlayerPoint.OnExit    = StRunToLSPP_OnExit;
+        sm.AddState(stRunToLastSawPlayerPoint);
         
         var stSayLosePhrase             = new StateMachine.State("stSayLosePhrase");
         stSayLosePhrase.OnEnter         = StSayLosePhrase_OnEnter;
@@ -420,14 +420,14 @@ public class StepmotherController : CreatureController<Stepmother>
     #endregion
 
     public void HearSomeThingAt(Vector3 pos) {
-        var str = generalStates.GetCurrState().id;
-        var sis = simpleStates.GetCurrState().id;
+        var generalState = generalStates.GetCurrState().id;
+        var simpleState = simpleStates.GetCurrState().id;
         // During a chase a noise is ignored unless she is already saying the lose phrase, so
         // sounds cannot pull her off a player she can see.
-        if (str == "stAttacking" && sis != "stSayLosePhrase") { return; }
-        if(str == "stEntering") { return; }
-        if (str == "stKilling") { return; }
-        if (str == "stKillingInHiddingPlace") { return; }
+        if (generalState == "stAttacking" && simpleState != "stSayLosePhrase") { return; }
+        if(generalState == "stEntering") { return; }
+        if (generalState == "stKilling") { return; }
+        if (generalState == "stKillingInHiddingPlace") { return; }
         StChecking_hearPoint = pos;
         generalStates.SwitchStateTo("stChecking");
         simpleStates.SwitchStateTo("stVerifyPoint");
@@ -508,8 +508,8 @@ public class StepmotherController : CreatureController<Stepmother>
     {
         if (GlobalVariables.GameJustStarted) { return; }
         Debug.Log("StopWayPointPhrase()");
-        if (startedUDPR != null) {
-            StopCoroutine(startedUDPR);
+        if (delayedDestinationUpdate != null) {
+            StopCoroutine(delayedDestinationUpdate);
         }
         DestinationPoint = point;
         stepsImitation.SetWalkDelay();
@@ -517,11 +517,11 @@ public class StepmotherController : CreatureController<Stepmother>
         SayActionPhrase();
     }
 
-    System.Collections.IEnumerator startedUDPR;
+    IEnumerator delayedDestinationUpdate;
     public void UpdateDestinationPointAndMoveDelayed()
     {
-        startedUDPR = UpdateDestinationPointRandom(Model.PatrolPointWaitTime);
-        StartCoroutine(startedUDPR);
+        delayedDestinationUpdate = UpdateDestinationPointRandom(Model.PatrolPointWaitTime);
+        StartCoroutine(delayedDestinationUpdate);
     }
 
     public IEnumerator UpdateDestinationPointRandom(float delay)
@@ -532,7 +532,7 @@ public class StepmotherController : CreatureController<Stepmother>
         yield return new WaitForSeconds(delay);
         Debug.Log("aft Wait");
         UpdateDestinationPointRandom();
-        startedUDPR = null;
+        delayedDestinationUpdate = null;
     }
 
     public void UpdateDestinationPointRandom()
@@ -705,11 +705,11 @@ public class StepmotherController : CreatureController<Stepmother>
 
     public void LookTo(Vector3 wrldPos)
     {
-        Vector3 lokAtVec = wrldPos - this.transform.position;
+        Vector3 lookAtVec = wrldPos - this.transform.position;
         // The height difference is dropped so she only turns around the vertical axis; a point
         // straight above or below her gives a zero vector.
-        lokAtVec.y = 0f;
-        this.transform.rotation = Quaternion.LookRotation(lokAtVec);
+        lookAtVec.y = 0f;
+        this.transform.rotation = Quaternion.LookRotation(lookAtVec);
     }
 
     public bool AtFeelDistance(float distanceForCheck) {

@@ -28,7 +28,7 @@ namespace Controllers
         private AnimationController _animCon;
 
         [Inject]
-        private StepmotherController _stepmotherContoller;
+        private StepmotherController _stepmotherController;
 
         public Rigidbody Rigidbody { get; private set; }
         public string Name => gameObject.name;
@@ -156,16 +156,16 @@ namespace Controllers
         {
 			string collisionTag = other.gameObject.tag;
 
-			// isWood also counts Grass, so grass is heard by the stepmother but plays the grass
+			// isGround also counts Grass, so grass is heard by the stepmother but plays the grass
 			// clip, not the wood one.
-			bool isWood = collisionTag == "Floor" || collisionTag == "FloorB" || collisionTag == "Grass" || collisionTag == "Stairs";
-			bool isWood2 = collisionTag == "Floor" || collisionTag == "FloorB" || collisionTag == "Stairs";
+			bool isGround = collisionTag == "Floor" || collisionTag == "FloorB" || collisionTag == "Grass" || collisionTag == "Stairs";
+			bool isWood = collisionTag == "Floor" || collisionTag == "FloorB" || collisionTag == "Stairs";
 			bool isGrass = collisionTag == "Grass";
 			bool isWall = collisionTag == "Wall";
 
 			if (_audioSource && _isCollisionEnabled)
 			{
-				if (isWood2)
+				if (isWood)
 				{
 					// A clip assigned on the item wins; otherwise the shared clip from the
 					// animation controller is used.
@@ -188,13 +188,13 @@ namespace Controllers
 
 			// A wall hit plays a sound but leaves the item armed; only a floor, stairs or grass
 			// hit is heard, and only once.
-			if (_isCollisionEnabled & isWood)
+			if (_isCollisionEnabled & isGround)
 			{
-                NavMeshHit sappleHit;
+                NavMeshHit sampleHit;
                 // The hit point is raised by 0.5 and snapped to the nav mesh within 3.5 units on
                 // all areas, so the stepmother is sent to a point she can walk to, or not at all.
-                if (NavMesh.SamplePosition(this.transform.position+new Vector3(0, 0.5f, 0), out sappleHit, 3.5f, -1))
-                    _stepmotherContoller.HearSomeThingAt(sappleHit.position);
+                if (NavMesh.SamplePosition(this.transform.position+new Vector3(0, 0.5f, 0), out sampleHit, 3.5f, -1))
+                    _stepmotherController.HearSomeThingAt(sampleHit.position);
                 _isCollisionEnabled = false;
             }
         }

@@ -20,10 +20,10 @@ namespace Managers
 
         public void Add(CommonBtn btn, bool isMandatory)
         {
-           var bntWr = new ButtonWrapper() { commonBtn = btn, isMandatory = isMandatory };
+           var wrapper = new ButtonWrapper() { commonBtn = btn, isMandatory = isMandatory };
            // Dictionary.Add throws ArgumentException if a button of the same type is already
            // registered.
-           _commonBtns.Add(btn.GetType(), bntWr);
+           _commonBtns.Add(btn.GetType(), wrapper);
         }
 
         public void Enable(Type type)

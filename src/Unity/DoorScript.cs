@@ -29,7 +29,7 @@ namespace Unity {
 
         private float _speed = 360f;
         private Vector3 _openingDirection;
-        private Transform _certains;
+        private Transform _doorFrame;
 
         private bool _doorInAction;
         private UnityEngine.AI.NavMeshObstacle _obstacle;
@@ -60,7 +60,7 @@ namespace Unity {
             // current rotation.
             _doorStartAngle = transform.localEulerAngles;
             _audioSource = GetComponent<AudioSource>();
-            _certains = transform.parent;
+            _doorFrame = transform.parent;
 
             _obstacle = GetComponent<UnityEngine.AI.NavMeshObstacle>();
         }
@@ -100,7 +100,7 @@ namespace Unity {
                 _obstacle.carving = true;
             }
 
-            if ((creaturePosition - _certains.position).x > 0) {
+            if ((creaturePosition - _doorFrame.position).x > 0) {
                 destAngle = Quaternion.Euler(_doorStartAngle + new Vector3(0, _doorOpeningDegree, 0));
                 startAngle = Quaternion.Euler(_doorStartAngle);
 
