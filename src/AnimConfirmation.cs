@@ -46,8 +46,8 @@ public class AnimConfirmation : StateMachineBehaviour
             // message.
             foreach (var comp in targets)
             {
-                if(comp is IAnimConfirmable)
-                    targetComp = (IAnimConfirmable)comp;
+                if(comp is IAnimConfirmable confirmable)
+                    targetComp = confirmable;
             }
             if (targetComp != null)
                 targetComp.AnimConfirm(messInfo);

@@ -34,12 +34,11 @@ public class CameraRotateController : MonoBehaviour ,IDragHandler {
 
     void FixedUpdate()
     {
-        var time0 = Time.unscaledTime;
         // The limits are rechecked once per second of unscaled time, catching pitch changes made
         // by other means, such as a slider.
         if (Time.unscaledTime > lastCheck + 1)
         {
-            lastCheck = time0;
+            lastCheck = Time.unscaledTime;
             ReturnCameraToLimitPoint(_cameraTransform.eulerAngles.x);
         }
     }

@@ -9,7 +9,7 @@ using I2.Loc;
 public class FamilyLanguageSeting : MonoBehaviour
 {
 
-    //Some languages are similar enough that translations for one can be ruhan as an alternative for the other . So far the identified "Post Soviet" are Ukrainian and Belarussian
+    //Some languages are similar enough that translations for one can be used as an alternative for the other . So far the identified "Post Soviet" are Ukrainian and Belarussian
     static HashSet<string> _postSoviet; public static HashSet<string> postSoviet { get { if (_postSoviet == null) { _postSoviet = new HashSet<string>(); _postSoviet.Add("Ukrainian"); _postSoviet.Add("Belarusian"); } return _postSoviet; } }
     /// <summary>
     /// True when the device language is in postSoviet, so Russian can stand in for it.
@@ -22,8 +22,7 @@ public class FamilyLanguageSeting : MonoBehaviour
 
     public static string DeviceLanguage()
     {
-        string deviceLanguage = LocalizationManager.GetCurrentDeviceLanguage();
-        return deviceLanguage;
+        return LocalizationManager.GetCurrentDeviceLanguage();
     }
 
     /// <summary>

@@ -23,11 +23,9 @@ public class ForceAwakeCaller : MonoBehaviour
         var comps = obj.GetComponents<MonoBehaviour>();
         foreach (var comp in comps)
         {
-            if (comp is IForcedAwakeReceiver)
+            if (comp is IForcedAwakeReceiver receiver)
             {
-                var inter = comp as IForcedAwakeReceiver;
-                if (inter != null)
-                    inter.ForcedAwake();
+                receiver.ForcedAwake();
             }
         }
     }
@@ -39,9 +37,9 @@ public class ForceAwakeCaller : MonoBehaviour
             CallForGameObject(gameObject);
 
         // Runs after this object's own receivers, in list order.
-        foreach(var cff in callFor)
+        foreach(var target in callFor)
         {
-            CallForGameObject(cff);
+            CallForGameObject(target);
         }
 	}
 }
