@@ -1,4 +1,4 @@
-// Issue 6: the catch ends the game; respawn (with its video ask), restart and the interstitials.
+// The catch ends the game; respawn (with its video ask), restart and the interstitials.
 using Host;
 using Misc;
 using UnityEngine;

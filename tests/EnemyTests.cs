@@ -1,4 +1,4 @@
-// Issue 5: the enemy enters, patrols, speaks, hears, chases, catches; DetectMan decides what she sees.
+// The enemy enters, patrols, speaks, hears, chases, catches; DetectMan decides what she sees.
 using Config;
 using Host;
 using Managers;

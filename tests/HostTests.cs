@@ -1,4 +1,4 @@
-// Issue 10: the host plays a typed session end to end and answers bad input with an error line.
+// The host plays a typed session end to end and answers bad input with an error line.
 using System.IO;
 using System.Text.RegularExpressions;
 using Host;

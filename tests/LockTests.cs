@@ -1,4 +1,4 @@
-// Issue 7: the locks, the code lock and its keypad, the cage and the cutscene that ends the round.
+// The locks, the code lock and its keypad, the cage and the cutscene that ends the round.
 using System.Linq;
 using Host;
 using Managers;

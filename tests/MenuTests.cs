@@ -1,4 +1,4 @@
-// Issue 8: the menu's difficulty, options, language and unlock; the saved level and the purchase path.
+// The menu's difficulty, options, language and unlock; the saved level and the purchase path.
 using System.Globalization;
 using System.IO;
 using System.Reflection;

@@ -1,4 +1,4 @@
-// Issue 9: hints, pause, the sensitivity panel, in-game options, exit and the empty overlay.
+// Hints, pause, the sensitivity panel, in-game options, exit and the empty overlay.
 using System.Linq;
 using Host;
 using UnityEngine;

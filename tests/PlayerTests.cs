@@ -1,4 +1,4 @@
-// Issue 4: the player moves, looks, handles items and hides.
+// The player moves, looks, handles items and hides.
 using Host;
 using Misc;
 using UnityEngine;

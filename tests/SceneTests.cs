@@ -1,4 +1,4 @@
-// Issue 12: persistence and the scene components; the rules of persist managers, buttons, doors and orders.
+// Persistence and the scene components; the rules of persist managers, buttons, doors and orders.
 using System.Collections.Generic;
 using System.Linq;
 using Host;
