@@ -82,10 +82,10 @@ public class Hint : MonoBehaviour, Controllers.IPersistController
 	// Update is called once per frame
 	void Update ()
     {
-        float nt = Time.time;
-        if (nt > checkLast + checkTime)
+        float now = Time.time;
+        if (now > checkLast + checkTime)
         {
-            checkLast = nt;
+            checkLast = now;
             Check();
         }
 	}

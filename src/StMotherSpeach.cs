@@ -73,9 +73,9 @@ public class StMotherSpeach : MonoBehaviour
     public void Speach(string speachKey) {
         var lng = I2.Loc.LocalizationManager.CurrentLanguage == "Russian" ? "_ru" : "_en";
         speachKey += lng;
-        EventSpeach eSpch = null;
-        if (events.TryGetValue(speachKey,out eSpch)) {
-            eSpch.Play(auSrc);
+        EventSpeach eventSpeach = null;
+        if (events.TryGetValue(speachKey,out eventSpeach)) {
+            eventSpeach.Play(auSrc);
         }
         else {
             Debug.LogWarning("No " + speachKey);
